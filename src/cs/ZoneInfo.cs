@@ -24,6 +24,17 @@ namespace MutaGui
             }
             
         }
+        private void SetupXml(string xmlFile)
+        {
+            using (System.IO.FileStream stream = System.IO.File.OpenRead(xmlFile))
+            {
+                Load(stream);
+            }
+            zi = DocumentElement;
+            vision = int.Parse(zi["Vision"].InnerText);
+            area = new Rectangle(int.Parse(zi["X"].InnerText), int.Parse(zi["Y"].InnerText),
+                int.Parse(zi["Width"].InnerText), int.Parse(zi["Height"].InnerText));
+        }
         public int GetAreaID(XmlNode area, int nr)
         {
             try
