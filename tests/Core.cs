@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace MutaGui.Tests
 {
-	/// Test helper: points the core stand-in at a fresh folder, reads a form's private fields, answers its dialogs.
+	/// Test helper: points the core stand-in at a fresh folder, reaches a form's private members, answers its dialogs.
 	public class Core
 	{
 		public static string Use()
@@ -19,6 +19,26 @@ namespace MutaGui.Tests
 		public static object Field(object owner, string name)
 		{
 			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+		}
+
+		public static object Call(object owner, string name, params object[] args)
+		{
+			return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+		}
+
+		/// A new Mutanor window, shown, whose game is started through Games > New and the Parameters dialog.
+		public static Mutanor NewGame(int template, string name)
+		{
+			Itfc.SetSetting(template, name);
+			Mutanor main = new Mutanor();
+			main.Show();
+			Answer("OkBtn", delegate { Call(main, "OnNewGame", main, EventArgs.Empty); });
+			return main;
+		}
+
+		public static ZoneInfo Zone(Mutanor main)
+		{
+			return ((GridPanel)Field(main, "gridPanel")).xml;
 		}
 
 		/// Shows a modal dialog through show, then clicks its button of that name.
