@@ -23,7 +23,7 @@ namespace MutaGui.Tests
 
 		public static object Call(object owner, string name, params object[] args)
 		{
-			return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+			return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Invoke(owner, args);
 		}
 
 		/// A new Mutanor window, shown, whose game is started through Games > New and the Parameters dialog.

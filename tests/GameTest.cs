@@ -36,14 +36,16 @@ namespace MutaGui.Tests
 			string file = Core.Use() + "/save/rex.sav";
 			using (Mutanor main = Core.NewGame(0, "Rex"))
 			{
+				((Button)main.Controls.Find("FwdBtn", true)[0]).PerformClick();
 				Assert.AreEqual(0, Itfc.SaveGame(file));
 				Itfc.SetSetting(2, "Zed");
 				Core.Answer("OkBtn", delegate { Core.Call(main, "OnNewGame", main, EventArgs.Empty); });
 				Assert.AreEqual("Zed", Core.Zone(main).GetInfo(1)["Name"].InnerText);
 				Core.Call(main, "LoadGame", file);
 				Assert.IsTrue(Playing(main));
-				Assert.AreEqual("Rex", Core.Zone(main).GetInfo(1)["Name"].InnerText);
-				Assert.AreEqual("4 / 4 Action Points", ((Label)Core.Field(main, "paInfo")).Text);
+				Assert.AreEqual(1, Core.Zone(main).GetAreaID(Core.Zone(main).GetArea(0, 1), 0));
+				Assert.AreEqual("Rex moves to 0, 1 on level 0", Core.Zone(main).GetEvent(1)["Text"].InnerText);
+				Assert.AreEqual("3 / 4 Action Points", ((Label)Core.Field(main, "paInfo")).Text);
 
 				File.WriteAllText(file, "not a game\n");
 				Core.Call(main, "LoadGame", file);

@@ -1,6 +1,7 @@
 // Stand-in for the game core MutaCore.dll, which this repository does not hold.
 // A small C++ library with the entry points of src/gui/Itfc.cs (extern "C", cdecl, 0 = done),
 // built as libMutaCore.so beside MutaGui.exe. Its folder is $MUTANOR_HOME (default ~/.mutanor).
+#include <cctype>
 #include <cstdio>
 #include <cstdlib>
 #include <cstring>
@@ -20,7 +21,8 @@ static const Place mutants[] = { { "Slime", 6, 1, 1, 0 }, { "Ghoul", 9, -2, 1, 0
 	{ "Bat", 5, 0, 1, 1 }, { "Worm", 7, -1, -1, -1 } };
 
 struct Actor { int id, type, health, x, y, level; string name; };
-struct Game { int ap, apMax, vision; vector<Actor> actors; };
+struct Event { int id; string text; };
+struct Game { int ap, apMax, vision; vector<Actor> actors; vector<Event> events; };
 
 static string home, dataPath, savePath;
 static int settingNo = 0;
@@ -37,6 +39,28 @@ static bool InView(const Actor& a)
 {
 	const Actor& p = game.actors[0];
 	return a.level == p.level && abs(a.x - p.x) <= game.vision && abs(a.y - p.y) <= game.vision;
+}
+
+static Actor* Find(int id)
+{
+	for (size_t i = 0; i < game.actors.size(); ++i)
+	{
+		if (game.actors[i].id == id)
+			return &game.actors[i];
+	}
+	return 0;
+}
+
+static bool CanAttack(const Actor& a)
+{
+	const Actor& p = game.actors[0];
+	return a.type == 1 && a.level == p.level && abs(a.x - p.x) <= 1 && abs(a.y - p.y) <= 1;
+}
+
+static void Log(int id, const string& text)
+{
+	Event e = { id, text };
+	game.events.push_back(e);
 }
 
 static string Xml(const string& text)
@@ -142,6 +166,9 @@ int SaveGame(const char* file)
 		const Actor& a = game.actors[i];
 		out << a.id << " " << a.type << " " << a.health << " " << a.x << " " << a.y << " " << a.level << " " << a.name << "\n";
 	}
+	out << game.events.size() << "\n";
+	for (size_t i = 0; i < game.events.size(); ++i)
+		out << game.events[i].id << " " << game.events[i].text << "\n";
 	return out.good() ? 0 : 1;
 }
 
@@ -161,7 +188,16 @@ int LoadGame(const char* file)
 		getline(in, a.name);
 		loaded.actors.push_back(a);
 	}
-	if (header != saveHeader || !in || count == 0)
+	in >> count;
+	for (size_t i = 0; in && i < count; ++i)
+	{
+		Event e;
+		in >> e.id;
+		in.get();
+		getline(in, e.text);
+		loaded.events.push_back(e);
+	}
+	if (header != saveHeader || !in || loaded.actors.empty())
 		return 1;
 	game = loaded;
 	return 0;
@@ -206,8 +242,66 @@ int GenZoneInfo(int playerNo)
 			fprintf(f, "%s</Area>\n", Special(x, y, p.level) ? "<Special/>" : "");
 		}
 	}
-	fprintf(f, "<ActionList></ActionList>\n<EventLog></EventLog>\n</ZoneInfo>\n");
+	string targets;
+	for (size_t i = 0; i < game.actors.size(); ++i)
+	{
+		if (CanAttack(game.actors[i]))
+			targets += "<TargetID>" + to_string(game.actors[i].id) + "</TargetID>";
+	}
+	fprintf(f, "<ActionList>%s%s%s</ActionList>\n<EventLog>", targets.empty() ? "" : "<PlayerAction><Label>Attack</Label>",
+		targets.c_str(), targets.empty() ? "" : "</PlayerAction>");
+	for (size_t i = game.events.size(); i-- > 0; )
+	{
+		const Actor* a = Find(game.events[i].id);
+		if (a && InView(*a))
+			fprintf(f, "<Event><ID>%d</ID><Text>%s</Text></Event>\n", a->id, Xml(game.events[i].text).c_str());
+	}
+	fprintf(f, "</EventLog>\n</ZoneInfo>\n");
 	return fclose(f) == 0 ? 0 : 1;
+}
+
+int ProcessTurn(const char* action)
+{
+	if (game.actors.empty())
+		return 1;
+	Actor& p = game.actors[0];
+	string cmd = action;
+	int climb = (cmd[0] == '+') - (cmd[0] == '-');
+	cmd = cmd.substr(climb != 0);
+	if (cmd.empty())
+	{
+		p.level += climb;
+		game.ap = game.apMax;
+		Log(p.id, p.name + " rests on level " + to_string(p.level));
+		return 0;
+	}
+	if (isdigit(cmd[0]))
+	{
+		int cost = 1 + (climb != 0);
+		if (game.ap < cost)
+			return 1;
+		int d = cmd[0] - '0';
+		game.ap -= cost;
+		p.level += climb;
+		p.x += (d - 1) % 3 - 1;
+		p.y += (d - 1) / 3 - 1;
+		Log(p.id, p.name + " moves to " + to_string(p.x) + ", " + to_string(p.y) + " on level " + to_string(p.level));
+		return 0;
+	}
+	size_t digits = cmd.find_first_of("0123456789");
+	Actor* target = digits == string::npos ? 0 : Find(atoi(cmd.c_str() + digits));
+	if (cmd.substr(0, digits) != "Attack" || !target || !CanAttack(*target) || game.ap < 1)
+		return 1;
+	game.ap -= 1;
+	target->health -= 3;
+	if (target->health > 0)
+	{
+		Log(target->id, p.name + " hits " + target->name + " for 3");
+		return 0;
+	}
+	Log(p.id, p.name + " slays " + target->name);
+	game.actors.erase(game.actors.begin() + (target - &game.actors[0]));
+	return 0;
 }
 
 }
