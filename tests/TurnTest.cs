@@ -90,6 +90,8 @@ namespace MutaGui.Tests
 				Assert.AreEqual("Attack", Core.Zone(main).GetAction()["Label"].InnerText);
 				Assert.AreEqual("2", Core.Zone(main).GetAction()["TargetID"].InnerText);
 				Aim(main, 2);
+				Cursor.Position = grid.PointToScreen(Point.Empty);
+				Assert.AreEqual(0, grid.GetActorAtMouse());
 				grid.cntxHandler(new MenuItem("Attack"), EventArgs.Empty);
 				Assert.AreEqual("3", Core.Zone(main).GetInfo(2)["Health"].InnerText);
 				Assert.AreEqual("Rex hits Slime for 3", Core.Zone(main).GetEvent(2)["Text"].InnerText);

@@ -372,10 +372,10 @@ namespace MutaGui
 				if(tgtSpot[i].Contains(scr))
 				{
 					currentID = idAtSpot[i];
-					break;
+					return currentID;
 				}
 			}
-			return currentID;
+			return 0;
 		}
 
 
