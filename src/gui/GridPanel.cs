@@ -122,10 +122,9 @@ namespace MutaGui
 			int len = 0;
 			while(len < 250 && path[len] != 0)
 				++len;
-			string path2 = System.Text.Encoding.ASCII.GetString(path, 0, len);
+			string dataPath = System.Text.Encoding.ASCII.GetString(path, 0, len);
 
-			string data = path2 + xmlFile;
-			xml = new ZoneInfo(data);
+			xml = new ZoneInfo(dataPath + xmlFile);
 		}
 
 		void DrawButton(Graphics e, float x, float y, float w, float h, string txt)
@@ -213,13 +212,13 @@ namespace MutaGui
 						{
 							XmlNode info = xml.GetInfo(id);
 							SizeF meas = e.Graphics.MeasureString(
-								((XmlNode)info["Name"]).InnerText + 
+								info["Name"].InnerText + 
 								" (" + id.ToString() + ")MM", this.Font);
 							// somehow without the 2 additional letters the box is too narrow...
 							// there must be some space issue as well in adding to the position
 							maxW = Math.Max(maxW, meas.Width);
 							sumH += meas.Height;
-							if(int.Parse(((XmlNode)info["Type"]).InnerText) == 2)
+							if(int.Parse(info["Type"].InnerText) == 2)
 							{
 								// player...
 								playerX = x;
@@ -236,12 +235,12 @@ namespace MutaGui
 				tgtSpot = new RectangleF[ix];
 				idAtSpot = new int[ix];
 				ix = 0;
-				X0 = (float)originalW - brdr.Width + 2;
-				Y0 = (float)originalH - lineh + 2;
+				X0 = originalW - brdr.Width + 2;
+				Y0 = originalH - lineh + 2;
 				for(i = 0; i < xml.area.Height; ++i)
 					Y0 -= arrMaxHeight[i];
-				for(int i2 = 0; i2 < xml.area.Width; ++i2)
-					X0 -= arrMaxWidth[i2];
+				for(i = 0; i < xml.area.Width; ++i)
+					X0 -= arrMaxWidth[i];
 				if(X0 < 0)
 				{
 					this.SetBounds(Left, Top, (int)(originalW + Math.Abs(X0)) + 10, Height);
@@ -304,17 +303,17 @@ namespace MutaGui
 						{
 							XmlNode info = xml.GetInfo(id);
 							// player...
-							if(int.Parse(((XmlNode)info["Type"]).InnerText) == 2)
+							if(int.Parse(info["Type"].InnerText) == 2)
 							{
 									e.Graphics.DrawString(
-											((XmlNode)info["Name"]).InnerText + 
+											info["Name"].InnerText + 
 											" (" + id.ToString() + ")", this.Font, playerBrush, 
 											x0 + brdr.Height, y0 + brdr.Height + idx * lineh);
 							}
 							else
 							{
 									e.Graphics.DrawString(
-											((XmlNode)info["Name"]).InnerText + 
+											info["Name"].InnerText + 
 											" (" + id.ToString() + ")", this.Font, mutanBrush, 
 											x0 + brdr.Height, y0 + brdr.Height + idx * lineh);
 							}
@@ -365,11 +364,10 @@ namespace MutaGui
 
 		public int GetActorAtMouse()
 		{
-			Point mouse = new Point(Cursor.Position.X, Cursor.Position.Y);
-			Point scr = PointToClient(mouse);
+			Point client = PointToClient(Cursor.Position);
 			for(int i = 0; i < tgtSpot.Length; ++i)
 			{
-				if(tgtSpot[i].Contains(scr))
+				if(tgtSpot[i].Contains(client))
 				{
 					currentID = idAtSpot[i];
 					return currentID;
@@ -401,29 +399,28 @@ namespace MutaGui
 				}
 				else if(e.Button == System.Windows.Forms.MouseButtons.Right)
 				{
-					Point mouse = new Point(Cursor.Position.X, Cursor.Position.Y);
-					Point scr = PointToClient(mouse);
+					Point client = PointToClient(Cursor.Position);
 					ContextMenu contextMenu1 = new ContextMenu();
 					try
 					{
 						XmlNode act = xml.GetAction();
 						if(null != act)
 						{
-							string cmd = act.LocalName;
-							for(; null != act && act.LocalName == cmd; act = act.NextSibling)
+							string actionTag = act.LocalName;
+							for(; null != act && act.LocalName == actionTag; act = act.NextSibling)
 							{
 								XmlNode target = act["TargetID"];
 								if(null != target)
 								{
-									string target2 = target.LocalName;
-									for(; null != target && target.LocalName == target2; 
+									string targetTag = target.LocalName;
+									for(; null != target && target.LocalName == targetTag; 
 										target = target.NextSibling)
 									{
 										if(int.Parse(target.InnerText) == this.GetCurrentID())
 										{
 											contextMenu1.MenuItems.Add(
 												new MenuItem(
-												((XmlNode)act["Label"]).InnerText, 
+												act["Label"].InnerText, 
 												cntxHandler));
 											break;
 										}
@@ -431,7 +428,7 @@ namespace MutaGui
 								}
 							}
 						}
-						contextMenu1.Show(this, scr);
+						contextMenu1.Show(this, client);
 
 					}
 					catch(Exception ex)
