@@ -63,11 +63,11 @@ namespace MutaGui
 			Itfc.GetDataPath(path);
 			int length=0;
 			while (length < 250 && path[length] != 0x00)	length++;
-			string cur_dir = System.Text.Encoding.ASCII.GetString(path, 0, length);
+			string data_path = System.Text.Encoding.ASCII.GetString(path, 0, length);
 
-			string str =  cur_dir + gridPanel.XmlFileName;
+			string xml_file =  data_path + gridPanel.XmlFileName;
 
-			if (System.IO.File.Exists(str)) System.IO.File.Delete(str);
+			if (System.IO.File.Exists(xml_file)) System.IO.File.Delete(xml_file);
 		}
 
 		/// <summary>
