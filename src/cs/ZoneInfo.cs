@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace MutaGui
 {
-    public partial class ZoneInfo: XmlDataDocument
+    public class ZoneInfo: XmlDataDocument
     {
         private XmlElement zi;
         public int vision;
